@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Any object tagged "Ball" that reaches this trigger counts as a dodged ball, so it adds one point
-/// and is removed.
+/// while the player is alive and is removed.
 /// </summary>
 public class Destroyer : MonoBehaviour {
 
@@ -20,7 +20,8 @@ public class Destroyer : MonoBehaviour {
 	{
 		if (other.gameObject.tag == "Ball") 
 		{
-			GUIManager.instance.score++;
+			if (!Player_Controller.isDead)
+				GUIManager.instance.score++;
 			Destroy (other.gameObject);
 		}
 	}

@@ -180,11 +180,14 @@ public class GUIManager : MonoBehaviour
         FailedPanel.SetActive(false);
         PausePanel.SetActive(false);
         Player_Controller.isDead = false;
+        instance.score = 0;
 
         if (levelText.gameObject.activeSelf)
         {
             levelText.gameObject.SetActive(false);
         }
+
+        levelNumber = 1;
     }
 
     public void ShowFailedPanel() {

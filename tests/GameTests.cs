@@ -165,9 +165,14 @@ public class GameTests
 	[Fact]
 	public void MenuFromPauseOrFailedShowsTheBest () {
 		PlayerPrefs.SetInt ("HighestScore", 9);
-		Run ("Play", "Pause", "Menu");
+		Run ("Play");
+		GUIManager.instance.score = 5;
+		GUIManager.instance.levelNumber = 2;
+		Run ("Pause", "Menu");
 		Assert.Equal (("Menu", "9"), (Shown ("panel"), Shown ("score")));
-		Run ("Play", "wait 8", "Menu");
+		Run ("Play");
+		Assert.Equal (("0", "1"), (Shown ("score"), Shown ("level")));
+		Run ("wait 8", "Menu");
 		Assert.Equal (("Menu", "9"), (Shown ("panel"), Shown ("score")));
 	}
 
