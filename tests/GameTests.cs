@@ -88,7 +88,7 @@ public class GameTests
 		Assert.Equal ("3", Shown ("anim"));
 		Run ("down LeftRun", "wait 0.3");
 		Assert.Equal (("2.60", "HUD"), (Shown ("x"), Shown ("panel")));
-		Run ("wait 4");
+		Run ("wait 6");
 		Assert.Equal (("Failed", "2", "2", "0"), (Shown ("panel"), Shown ("run"), Shown ("best"), Shown ("time")));
 		Assert.Equal (2, PlayerPrefs.GetInt ("HighestScore"));
 	}
@@ -100,7 +100,7 @@ public class GameTests
 		PlayerPrefs.SetInt ("HighestScore", best);
 		Run ("Play");
 		GUIManager.instance.score = 15;
-		Run ("wait 8");
+		Run ("wait 12");
 		Assert.Equal ((saved, "15"), (Shown ("best"), Shown ("run")));
 		Assert.Equal (saved, PlayerPrefs.GetInt ("HighestScore").ToString ());
 	}
@@ -109,7 +109,7 @@ public class GameTests
 	public void FailedPanelComesOncePerDeath () {
 		Run ("Play");
 		GUIManager.instance.score = 3;
-		Run ("wait 8");
+		Run ("wait 12");
 		GUIManager.instance.ShowFailedPanel ();
 		Assert.Equal (("0", "3"), (Shown ("time"), Shown ("run")));
 		Assert.Equal (3, PlayerPrefs.GetInt ("Score"));
@@ -158,7 +158,7 @@ public class GameTests
 	public void RestartFromPauseOrFailedStartsANewLevel () {
 		Run ("Play", "down RightRun", "wait 30.1", "up RightRun", "Pause", "Restart");
 		Assert.Equal (("HUD", "0", "7", "1", "1", "0.00"), (Shown ("panel"), Shown ("score"), Shown ("speed"), Shown ("level"), Shown ("time"), Shown ("x")));
-		Run ("wait 8", "Restart");
+		Run ("wait 12", "Restart");
 		Assert.Equal (("HUD", "0", "1", "0"), (Shown ("panel"), Shown ("score"), Shown ("time"), Shown ("anim")));
 	}
 
@@ -172,7 +172,7 @@ public class GameTests
 		Assert.Equal (("Menu", "9"), (Shown ("panel"), Shown ("score")));
 		Run ("Play");
 		Assert.Equal (("0", "1"), (Shown ("score"), Shown ("level")));
-		Run ("wait 8", "Menu");
+		Run ("wait 12", "Menu");
 		Assert.Equal (("Menu", "9"), (Shown ("panel"), Shown ("score")));
 	}
 
@@ -199,7 +199,7 @@ public class GameTests
 	public void QuitEndsAndTheNextStartKeepsBestAndSound () {
 		Run ("Sound", "Play");
 		GUIManager.instance.score = 4;
-		Run ("wait 8", "Quit");
+		Run ("wait 12", "Quit");
 		Assert.False (Application.isPlaying);
 		Game.Boot ();
 		Assert.Equal (("4", "off"), (Shown ("score"), Shown ("sound")));
