@@ -59,7 +59,7 @@ public class Enemy_Controller : MonoBehaviour {
 		anim.SetInteger ("Enemy", 1);
 		// The ball starts parented to ballParent so it follows the enemy until NullParent releases
 		// it.
-		ball = Instantiate (ballPrefeb, ballPoint.transform.position, ballPoint.transform.rotation, ballParent.transform)as GameObject;
+		ball = Instantiate (ballPrefeb, ballPoint.transform.position, ballPoint.transform.rotation, ballParent.transform);
 		// Every ball is destroyed after 7 seconds even if nothing catches it.
 		Destroy (ball, 7);
 		Invoke ("NullParent", invokeTime);

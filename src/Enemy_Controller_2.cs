@@ -58,7 +58,7 @@ public class Enemy_Controller_2 : MonoBehaviour {
 		anim.SetInteger ("Enemy", 1);
 		// The ball starts parented to ballParent so it follows the enemy until NullParent releases
 		// it.
-		ball = Instantiate (ballPrefeb, ballPoint.transform.position, ballPoint.transform.rotation, ballParent.transform)as GameObject;
+		ball = Instantiate (ballPrefeb, ballPoint.transform.position, ballPoint.transform.rotation, ballParent.transform);
 		Destroy (ball, 7);
 		// If a second throw replaced ball before NullParent runs, only the newest ball is
 		// released.
