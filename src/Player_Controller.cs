@@ -5,8 +5,8 @@ public class Player_Controller : MonoBehaviour {
 	public float walkSpeed = 2;
 	public float runSpeed = 5;
 	/// <summary>
-	/// Static so balls and enemies can read it without a reference; nothing shown resets it to
-	/// false.
+	/// Static so balls and enemies can read it without a reference; GUIManager's Restart and Menu
+	/// reset it to false.
 	/// </summary>
 	public static bool isDead;
 	public Animator anim;
